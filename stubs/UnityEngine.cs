@@ -121,15 +121,13 @@ namespace UnityEngine
 
         public void SetActive(bool value)
         {
-            if (!value && !asset)
+            if (!value)
             {
                 Engine.visit(this, b => { if (b.awake && b.enabled) b.call("OnDisable"); });
             }
             active = value;
             Engine.wake(this);
         }
-
-        public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
         public T AddComponent<T>() where T : Component, new()
         {
@@ -149,7 +147,7 @@ namespace UnityEngine
 
         public Transform transform => gameObject.transform;
 
-        public T GetComponent<T>() => gameObject.GetComponent<T>();
+        public T GetComponent<T>() => gameObject.components.OfType<T>().FirstOrDefault();
     }
 
     /// <summary>
