@@ -133,7 +133,7 @@ public class LevelManager : MonoBehaviour
 
         // The prefab index is the saved current vehicle, and the clone is named "Car" plus that
         // index.
-        PlayerVehicle = (GameObject)Instantiate(vehicles[PlayerInfo.currentVehicle], vehiclePosition.position, vehiclePosition.rotation);
+        PlayerVehicle = Instantiate(vehicles[PlayerInfo.currentVehicle], vehiclePosition.position, vehiclePosition.rotation);
         PlayerVehicle.name = "Car" + PlayerInfo.currentVehicle.ToString();
 
         // The cameras stay disabled while no vehicle exists and are re-enabled once one is

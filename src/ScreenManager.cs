@@ -62,7 +62,7 @@ public class ScreenManager : MonoBehaviour
 
             PlayerInfo.isGameStartedForFirstTime = false;
 
-            GameObject mGm = (GameObject)Instantiate(gameManagerPrefab, transform.position, Quaternion.identity);
+            GameObject mGm = Instantiate(gameManagerPrefab, transform.position, Quaternion.identity);
             mGm.name = "GameManager";
 
         }
