@@ -188,17 +188,17 @@ public class ScreenManager : MonoBehaviour
 			endStory=false;
             // The flag is cleared before the coroutine starts, so each story end starts only one
             // wait.
-            StartCoroutine(waitAndDoSomething(3));
+            StartCoroutine(waitAndOpenGarage(3));
         }
     }
 
 
     /// <summary>
-    /// After x seconds, hides the story vehicle and opens the garage.
+    /// After the given seconds, hides the story vehicle and opens the garage.
     /// </summary>
-    IEnumerator waitAndDoSomething(float x)
+    IEnumerator waitAndOpenGarage(float seconds)
     {
-		yield return new WaitForSeconds(x);
+		yield return new WaitForSeconds(seconds);
 		
 		vehicleStoryMode.SetActive(false);
 		
